@@ -38,10 +38,9 @@ namespace Ingenious.Utilities.UnitTests
 		
 		public static implicit operator int(TestCastibleClass v)
 		{
-			// The double cast picks the explicit double operator; the int part truncates toward
+			// The cast to double picks the explicit double operator; the int part truncates toward
 			// zero, so "42.42" gives 42.
-			int i = (int)(double)(double)v;
-			return i;
+			return (int)(double)v;
 		}
 
 		public static implicit operator TestCastibleClass(int v)
@@ -261,7 +260,7 @@ namespace Ingenious.Utilities.UnitTests
 		{
 			try
 			{
-				T at = ConvertAny.Convert<T>(value);
+				ConvertAny.Convert<T>(value);
 				return(false);
 			}
 			catch{return(true);}
